@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+
+namespace CydaTec.Core.Extensions
+{
+    public static class SqlLikeStringUtilities
+    {
+        public static bool SqlLikeIgnoreDiacritics(this string text, string pattern)
+        {
+            //The % matches zero or more occurrences of any character
+
+            //The _ matches exactly one occurrence of any character
+
+            //A wildcard character is used to substitute one or more characters in a string
+            // [] A range of characters. Example: [a-f]
+            // [^] Any single character not within a range. Example: [^a-f]
+
+            var returnVal = text.RemoveDiacritics().SqlLike(pattern.RemoveDiacritics());
+
+            return returnVal;
+        }
+
+        public static bool SqlLike(this string text, string pattern)
+        {
+            var isMatch = true;
+            var isWildCardOn = false;
+            var isCharWildCardOn = false;
+            var isCharListOn = false;
+            var isCharRangeOn = false;
+
+            var firstPatternPos = -1;
+
+            var patternPos = 0;
+            var charList = new List<char>();
+
+            var patternChar = '\0';
+
+            for (var searchPos = 0; searchPos < text.Length; searchPos++)
+            {
+                var strChar = text[searchPos];
+
+                if (patternPos < pattern.Length)
+                {
+                    patternChar = pattern[patternPos];
+
+                    if (!isWildCardOn && patternChar == '%')
+                    {
+                        firstPatternPos = patternPos;
+                        isWildCardOn = true;
+                        while (patternPos < pattern.Length && pattern[patternPos] == '%')
+                        {
+                            patternPos++;
+                        }
+
+                        if (patternPos >= pattern.Length) //pattern end with % then means match
+                        {
+                            patternChar = '\0';
+                        }
+                        else
+                        {
+                            patternChar = pattern[patternPos];
+                        }
+                    }
+                    else if (patternChar == '_')
+                    {
+                        isCharWildCardOn = true;
+                        patternPos++;
+                    }
+                    else if (patternChar == '[')
+                    {
+                        patternPos++;
+
+                        if (pattern[patternPos] == '^')
+                        {
+                            isCharListOn = true;
+                            patternPos++;
+                        }
+                        else
+                        {
+                            isCharRangeOn = true;
+                        }
+
+                        charList.Clear();
+
+                        if (patternPos + 3 < pattern.Length && pattern[patternPos + 1] == '-' && pattern[patternPos + 3] == ']')
+                        {
+                            var start = char.ToUpper(pattern[patternPos]);
+                            patternPos += 2; //Now at end pos
+                            var end = char.ToUpper(pattern[patternPos]);
+
+                            if (start <= end)
+                            {
+                                for (var index = start; index <= end; index++)
+                                {
+                                    charList.Add(index);
+                                }
+                            }
+
+                            patternPos++;
+                        }
+
+                        while (patternPos < pattern.Length && pattern[patternPos] != ']')
+                        {
+                            charList.Add(char.ToUpper(pattern[patternPos]));
+                            patternPos++;
+                        }
+
+                        patternPos++;
+                    }
+                }
+
+                if (isWildCardOn)
+                {
+                    if (char.ToUpper(strChar) == char.ToUpper(patternChar))
+                    {
+                        isWildCardOn = false;
+                        patternPos++;
+                    }
+                }
+                else if (isCharWildCardOn)
+                {
+                    isCharWildCardOn = false;
+                }
+                else if (isCharListOn || isCharRangeOn)
+                {
+                    var isCharInList = charList.Contains(char.ToUpper(strChar));
+
+                    if (isCharListOn && isCharInList || isCharRangeOn && !isCharInList)
+                    {
+                        if (firstPatternPos >= 0)
+                        {
+                            patternPos = firstPatternPos;
+                        }
+                        else
+                        {
+                            isMatch = false;
+
+                            break;
+                        }
+                    }
+
+                    isCharListOn = isCharRangeOn = false;
+                }
+                else
+                {
+                    if (char.ToUpper(strChar) == char.ToUpper(patternChar))
+                    {
+                        patternPos++;
+                    }
+                    else
+                    {
+                        if (firstPatternPos >= 0)
+                        {
+                            patternPos = firstPatternPos;
+                        }
+                        else
+                        {
+                            isMatch = false;
+
+                            break;
+                        }
+                    }
+                }
+            }
+
+            if (isMatch && patternPos < pattern.Length)
+            {
+                var isRestWildCard = true;
+                for (var index = patternPos; index < pattern.Length; index++)
+                {
+                    if (pattern[index] != '%')
+                    {
+                        isRestWildCard = false;
+                        break;
+                    }
+                }
+
+                if (!isRestWildCard)
+                {
+                    isMatch = false;
+                }
+            }
+
+            return isMatch;
+        }
+    }
+}
