@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using CydaTec.Core.Extensions.Bytes;
 
 namespace CydaTec.Core.Extensions {
     public static class ImageExtensions {
@@ -69,7 +70,7 @@ namespace CydaTec.Core.Extensions {
                 img.Save(ms, img.RawFormat);
                 byteArray = ms.ToArray();
             }
-            base64 = BytesExtensions.GetBase64(byteArray);
+            base64 = ByteExtensions.GetBase64(byteArray);
             return base64;
         }
 

@@ -1,7 +1,9 @@
 /*
  * Converts a byte count to whole kilobytes, megabytes or gigabytes by repeated integer division by
- * 1024, dropping any remainder.
+ * 1024, dropping any remainder; also gives a byte array as base64 text.
  */
+using System;
+
 namespace CydaTec.Core.Extensions.Bytes;
 
 public static class ByteExtensions
@@ -37,5 +39,15 @@ public static class ByteExtensions
     {
         // 3,221,225,472 bytes, exactly three times 1024 cubed, gives 3.
         return ((fileSizeInBytes / 1024) / 1024) / 1024;
+    }
+
+    /// <summary>
+    /// Returns the <paramref name="bytes"/> as standard base64 text
+    /// </summary>
+    /// <param name="bytes"></param>
+    /// <returns></returns>
+    public static string GetBase64(this byte[] bytes)
+    {
+        return Convert.ToBase64String(bytes);
     }
 }
