@@ -19,6 +19,10 @@ namespace CydaTec.Core.Tests
             Assert.False("Hello".SqlLike("h%x"));
             Assert.False("Hello!".SqlLike("hello"));
             Assert.False("Hell".SqlLike("hello"));
+            Assert.False("abcc".SqlLike("abc"));
+            Assert.True("aaab".SqlLike("%aab"));
+            Assert.True("xabc".SqlLike("%[ab]bc"));
+            Assert.True("abc".SqlLike("a%_c"));
         }
 
         [Fact]

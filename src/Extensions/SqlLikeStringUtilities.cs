@@ -28,6 +28,7 @@ namespace CydaTec.Core.Extensions
             var isCharRangeOn = false;
 
             var firstPatternPos = -1;
+            var wildCardMatchPos = -1;
 
             var patternPos = 0;
             var charList = new List<char>();
@@ -58,9 +59,12 @@ namespace CydaTec.Core.Extensions
                         else
                         {
                             patternChar = pattern[patternPos];
+                            // A _ or a list after % is matched here; a later mismatch lets % take one more character
+                            isWildCardOn = patternChar != '_' && patternChar != '[';
+                            wildCardMatchPos = searchPos;
                         }
                     }
-                    else if (patternChar == '_')
+                    if (patternChar == '_')
                     {
                         isCharWildCardOn = true;
                         patternPos++;
@@ -107,12 +111,17 @@ namespace CydaTec.Core.Extensions
                         patternPos++;
                     }
                 }
+                else
+                {
+                    patternChar = '\0';
+                }
 
                 if (isWildCardOn)
                 {
                     if (char.ToUpper(strChar) == char.ToUpper(patternChar))
                     {
                         isWildCardOn = false;
+                        wildCardMatchPos = searchPos;
                         patternPos++;
                     }
                 }
@@ -129,6 +138,7 @@ namespace CydaTec.Core.Extensions
                         if (firstPatternPos >= 0)
                         {
                             patternPos = firstPatternPos;
+                            searchPos = wildCardMatchPos;
                         }
                         else
                         {
@@ -151,6 +161,7 @@ namespace CydaTec.Core.Extensions
                         if (firstPatternPos >= 0)
                         {
                             patternPos = firstPatternPos;
+                            searchPos = wildCardMatchPos;
                         }
                         else
                         {
