@@ -33,7 +33,7 @@ namespace CydaTec.Core.Extensions {
         /// </summary>
         public static Stream ToStream(this Image image, ImageFormat format = null) {
             var stream = new MemoryStream();
-            image.Save(stream, format ?? image.RawFormat);
+            image.Save(stream, format ?? image.EncodableRawFormat());
             stream.Position = 0;
             return stream;
         }
@@ -54,10 +54,10 @@ namespace CydaTec.Core.Extensions {
         }
 
         public static Image ToImage(this Byte[] byteArray) {
-            using (var ms = new MemoryStream(byteArray)) {
-                var img = Image.FromStream(ms);
-                return img;
-            }
+            // GDI+ reads the stream for as long as the image lives, so it stays open
+            var ms = new MemoryStream(byteArray);
+            var img = Image.FromStream(ms);
+            return img;
         }
 
         public static String GetBase64(this Image img) {
@@ -67,11 +67,18 @@ namespace CydaTec.Core.Extensions {
             String base64= null;
             Byte[] byteArray;
             using (MemoryStream ms = new MemoryStream()) {
-                img.Save(ms, img.RawFormat);
+                img.Save(ms, img.EncodableRawFormat());
                 byteArray = ms.ToArray();
             }
             base64 = ByteExtensions.GetBase64(byteArray);
             return base64;
+        }
+
+        /// <summary>
+        /// An image made in memory has no encoder for its raw format; it is saved as PNG, as ToByteArray does
+        /// </summary>
+        private static ImageFormat EncodableRawFormat(this Image image) {
+            return image.RawFormat.Equals(ImageFormat.MemoryBmp) ? ImageFormat.Png : image.RawFormat;
         }
 
         /// <summary>
