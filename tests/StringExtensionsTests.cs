@@ -26,6 +26,9 @@ namespace CydaTec.Core.Tests
             Assert.Equal("llo", "Hello".Right(3));
             Assert.Equal("abcdefghij ... z0123", "abcdefghijklmnopqrstuvwxyz0123".Abbreviate(20));
             Assert.Equal("short", "short".Abbreviate(20));
+            Assert.Equal("abcd ... ", "abcdefghijklmnop".Abbreviate(8));
+            Assert.Equal("abc", "abc".Left(5));
+            Assert.Equal("abc", "abc".Right(5));
             Assert.Equal("Some long...", "Some long text".Ellipsis(6));
             Assert.Equal("Somelongtext", "Somelongtext".Ellipsis(6));
         }

@@ -27,7 +27,7 @@ namespace CydaTec.Core.Extensions
         {
             if (!string.IsNullOrEmpty(text))
             {
-                return text.Substring(text.Length - length);
+                return text.Substring(Math.Max(0, text.Length - length));
             }
 
             return text;
@@ -40,7 +40,7 @@ namespace CydaTec.Core.Extensions
                 return text;
             }
 
-            return text.Substring(0, length);
+            return text.Substring(0, Math.Min(length, text.Length));
         }
 
         public static string Abbreviate(this string text, int length, string middleSeparator = " ... ")
@@ -57,7 +57,7 @@ namespace CydaTec.Core.Extensions
             }
 
             var startCount = length / 2;
-            var endCount = middleSeparator.Length;
+            var endCount = Math.Min(middleSeparator.Length, startCount);
 
             var startStr = text.Substring(0, startCount);
             var endStr = text.Substring(text.Length - startCount + endCount, startCount - endCount);
@@ -280,7 +280,7 @@ namespace CydaTec.Core.Extensions
         {
             try
             {
-                var returnedValue = !string.IsNullOrEmpty(strValue) ? (T)Convert.ChangeType(strValue, typeof(T), formatProvider) : (T)Convert.ChangeType(false, typeof(T), formatProvider);
+                var returnedValue = !string.IsNullOrEmpty(strValue) || typeof(T) == typeof(string) ? (T)Convert.ChangeType(strValue, typeof(T), formatProvider) : (T)Convert.ChangeType(false, typeof(T), formatProvider);
                 returnValue = returnedValue;
                 return true;
             }
