@@ -67,6 +67,7 @@ namespace CydaTec.Core.Tests
             var single = new List<int> { 1, 2 }.ToDataTable();
             Assert.Equal(typeof(int), single.Columns["Item"].DataType);
             Assert.Equal(2, single.Rows[1]["Item"]);
+            Assert.Equal(DBNull.Value, new List<int?> { null }.ToDataTable().Rows[0]["Item"]);
 
             var table = new[] { new Entry { Name = "a", Count = null }, new Entry { Name = "b", Count = 4 } }.ConvertToDataTable();
             Assert.Equal(typeof(int), table.Columns["Count"].DataType);

@@ -9,10 +9,10 @@ namespace CydaTec.Core.Extensions {
 
 		public static DataTable ToDataTable<T>(this IEnumerable<T> list, string columnName = "Item") {
 			var dt = new DataTable();
-			dt.Columns.Add(columnName, typeof(T));
+			dt.Columns.Add(columnName, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
 			foreach (var i in list) {
 				var row = dt.NewRow();
-				row[columnName] = i;
+				row[columnName] = (object)i ?? DBNull.Value;
 				dt.Rows.Add(row);
 			}
 			return dt;
