@@ -58,7 +58,7 @@ namespace CydaTec.Core.Tests
         {
             var path = MakeFile("same.txt");
 
-            Assert.True(path.RenameFile((name, _) => name));
+            Assert.True(path.RenameFile((name, ext) => name + ext));
             Assert.True(path.RenameFile("same.txt"));
             Assert.True(File.Exists(path));
             Assert.Throws<FileNotFoundException>(() => Path.Combine(_dir, "missing.txt").RenameFile("other.txt"));

@@ -68,9 +68,9 @@ public static class IOExtensions
 
         var newFilename = renameCallback.Invoke(originFileName, originFileExt);
 
-        // Only the name without extension is compared, ignoring case; a match returns true without
-        // moving anything.
-        if (string.Equals(newFilename, originFileName, StringComparison.OrdinalIgnoreCase))
+        // The whole file name is compared, ignoring case; a match returns true without moving
+        // anything.
+        if (string.Equals(newFilename, originFileName + originFileExt, StringComparison.OrdinalIgnoreCase))
         {
             return true;
         }
