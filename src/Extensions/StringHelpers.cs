@@ -8,76 +8,76 @@ namespace CydaTec.Core.Extensions
         {
             if (input == null)
             {
-                throw new ArgumentNullException("input");
+                throw new ArgumentNullException(nameof(input));
             }
             if (input.Length < 1)
             {
                 return string.Empty;
             }
-            string text = Convert.ToBase64String(input);
-            int num = text.Length;
-            while (num > 0 && text[num - 1] == '=')
+            string base64 = Convert.ToBase64String(input);
+            int unpaddedLength = base64.Length;
+            while (unpaddedLength > 0 && base64[unpaddedLength - 1] == '=')
             {
-                num--;
+                unpaddedLength--;
             }
-            char[] array = new char[num + 1];
-            array[num] = (char)(48 + text.Length - num);
-            for (int i = 0; i < num; i++)
+            char[] chars = new char[unpaddedLength + 1];
+            chars[unpaddedLength] = (char)('0' + base64.Length - unpaddedLength);
+            for (int i = 0; i < unpaddedLength; i++)
             {
-                char c = text[i];
+                char c = base64[i];
                 switch (c)
                 {
                     case '+':
-                        array[i] = '-';
+                        chars[i] = '-';
                         continue;
                     case '/':
-                        array[i] = '_';
+                        chars[i] = '_';
                         continue;
                     case '=':
-                        array[i] = c;
+                        chars[i] = c;
                         continue;
                 }
-                array[i] = c;
+                chars[i] = c;
             }
-            return new string(array);
+            return new string(chars);
         }
 
         internal static byte[] UrlTokenDecode(string input)
         {
             if (input == null)
             {
-                throw new ArgumentNullException("input");
+                throw new ArgumentNullException(nameof(input));
             }
             int length = input.Length;
             if (length < 1)
             {
                 return new byte[0];
             }
-            int num = input[length - 1] - 48;
-            if (num < 0 || num > 10)
+            int paddingCount = input[length - 1] - '0';
+            if (paddingCount < 0 || paddingCount > 10)
             {
                 return null;
             }
-            char[] array = new char[length - 1 + num];
+            char[] chars = new char[length - 1 + paddingCount];
             for (int i = 0; i < length - 1; i++)
             {
                 char c = input[i];
                 switch (c)
                 {
                     case '-':
-                        array[i] = '+';
+                        chars[i] = '+';
                         continue;
                     case '_':
-                        array[i] = '/';
+                        chars[i] = '/';
                         continue;
                 }
-                array[i] = c;
+                chars[i] = c;
             }
-            for (int j = length - 1; j < array.Length; j++)
+            for (int j = length - 1; j < chars.Length; j++)
             {
-                array[j] = '=';
+                chars[j] = '=';
             }
-            return Convert.FromBase64CharArray(array, 0, array.Length);
+            return Convert.FromBase64CharArray(chars, 0, chars.Length);
         }
     }
 }
