@@ -14,9 +14,7 @@ namespace CydaTec.Core.Extensions
             // [] A range of characters. Example: [a-f]
             // [^] Any single character not within a range. Example: [^a-f]
 
-            var returnVal = text.RemoveDiacritics().SqlLike(pattern.RemoveDiacritics());
-
-            return returnVal;
+            return text.RemoveDiacritics().SqlLike(pattern.RemoveDiacritics());
         }
 
         public static bool SqlLike(this string text, string pattern)
@@ -24,8 +22,8 @@ namespace CydaTec.Core.Extensions
             var isMatch = true;
             var isWildCardOn = false;
             var isCharWildCardOn = false;
+            var isNegatedCharListOn = false;
             var isCharListOn = false;
-            var isCharRangeOn = false;
 
             var firstPatternPos = -1;
             var wildCardMatchPos = -1;
@@ -75,12 +73,12 @@ namespace CydaTec.Core.Extensions
 
                         if (pattern[patternPos] == '^')
                         {
-                            isCharListOn = true;
+                            isNegatedCharListOn = true;
                             patternPos++;
                         }
                         else
                         {
-                            isCharRangeOn = true;
+                            isCharListOn = true;
                         }
 
                         charList.Clear();
@@ -129,11 +127,11 @@ namespace CydaTec.Core.Extensions
                 {
                     isCharWildCardOn = false;
                 }
-                else if (isCharListOn || isCharRangeOn)
+                else if (isNegatedCharListOn || isCharListOn)
                 {
                     var isCharInList = charList.Contains(char.ToUpper(strChar));
 
-                    if (isCharListOn && isCharInList || isCharRangeOn && !isCharInList)
+                    if (isNegatedCharListOn && isCharInList || isCharListOn && !isCharInList)
                     {
                         if (firstPatternPos >= 0)
                         {
@@ -148,7 +146,7 @@ namespace CydaTec.Core.Extensions
                         }
                     }
 
-                    isCharListOn = isCharRangeOn = false;
+                    isNegatedCharListOn = isCharListOn = false;
                 }
                 else
                 {
