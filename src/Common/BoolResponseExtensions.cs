@@ -29,13 +29,13 @@ namespace CydaTec.Core.Common
             if (lst != null)
             {
                 var sb = new StringBuilder();
-                foreach (var repsonse in lst)
+                foreach (var response in lst)
                 {
-                    if (repsonse.Value == toMergeBool)
+                    if (response.Value == toMergeBool)
                     {
                         // A line break precedes every matching message after text has started,
                         // even an empty one.
-                        sb.Append(sb.Length > 0 ? Environment.NewLine + repsonse.Message : repsonse.Message);
+                        sb.Append(sb.Length > 0 ? Environment.NewLine + response.Message : response.Message);
                     }
                 }
 
