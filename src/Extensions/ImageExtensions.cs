@@ -56,22 +56,19 @@ namespace CydaTec.Core.Extensions {
         public static Image ToImage(this Byte[] byteArray) {
             // GDI+ reads the stream for as long as the image lives, so it stays open
             var ms = new MemoryStream(byteArray);
-            var img = Image.FromStream(ms);
-            return img;
+            return Image.FromStream(ms);
         }
 
         public static String GetBase64(this Image img) {
             if (img == null) {
                 return null;
             }
-            String base64= null;
             Byte[] byteArray;
             using (MemoryStream ms = new MemoryStream()) {
                 img.Save(ms, img.EncodableRawFormat());
                 byteArray = ms.ToArray();
             }
-            base64 = ByteExtensions.GetBase64(byteArray);
-            return base64;
+            return ByteExtensions.GetBase64(byteArray);
         }
 
         /// <summary>

@@ -18,9 +18,7 @@ namespace CydaTec.Core.Extensions
                 return text;
             }
 
-            var temp = text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-
-            return string.Join(newVal, temp);
+            return string.Join(newVal, text.Split(separators, StringSplitOptions.RemoveEmptyEntries));
         }
 
         public static string Right(this string text, int length)
@@ -112,9 +110,7 @@ namespace CydaTec.Core.Extensions
             using (var zipStream = new GZipStream(memoryStream, CompressionMode.Decompress))
             using (var streamReader = new StreamReader(zipStream, Encoding.UTF8))
             {
-                var returnVal = streamReader.ReadToEnd();
-
-                return returnVal;
+                return streamReader.ReadToEnd();
             }
         }
 
@@ -140,8 +136,7 @@ namespace CydaTec.Core.Extensions
 
         public static bool Contains(this string source, string toCheck, StringComparison comparer)
         {
-            var returnVal = source?.IndexOf(toCheck, comparer) >= 0;
-            return returnVal;
+            return source?.IndexOf(toCheck, comparer) >= 0;
         }
 
         public static bool ContainsAnyOf(this string source, StringComparison comparer, params string[] values)
@@ -280,8 +275,7 @@ namespace CydaTec.Core.Extensions
         {
             try
             {
-                var returnedValue = !string.IsNullOrEmpty(strValue) || typeof(T) == typeof(string) ? (T)Convert.ChangeType(strValue, typeof(T), formatProvider) : (T)Convert.ChangeType(false, typeof(T), formatProvider);
-                returnValue = returnedValue;
+                returnValue = !string.IsNullOrEmpty(strValue) || typeof(T) == typeof(string) ? (T)Convert.ChangeType(strValue, typeof(T), formatProvider) : (T)Convert.ChangeType(false, typeof(T), formatProvider);
                 return true;
             }
             catch
