@@ -22,18 +22,18 @@ namespace CydaTec.Core
                 d[0, j] = j;
             }
 
-            for (int j = 1; j <= string1.Length; j++)
+            for (int i = 1; i <= string1.Length; i++)
             {
-                for (int i = 1; i <= string2.Length; i++)
+                for (int j = 1; j <= string2.Length; j++)
                 {
-                    if (charCompareFunction(string1[j -1], string2[i-1]))
+                    if (charCompareFunction(string1[i -1], string2[j-1]))
                     {
-                        d[j, i] = d[j - 1, i - 1];
+                        d[i, j] = d[i - 1, j - 1];
                     }
                     else
                     {
-                        d[j, i] = Math.Min(d[j - 1, i] +1,
-                            Math.Min(d[j, i - 1] + 1, d[j - 1, i - 1] + 1));
+                        d[i, j] = Math.Min(d[i - 1, j] +1,
+                            Math.Min(d[i, j - 1] + 1, d[i - 1, j - 1] + 1));
                     }
                 }
             }
